@@ -207,6 +207,8 @@ namespace VALLABEX.TORSABEX.OAS.BusinessFacade
 			cmd.ExecuteNonQuery();
 			cmd.CommandText = "update Classif.prefiks set prefiks.geonim_id = (select geonim.geonim_id from Classif.geonim where geonim.geonim_code = prefiks.CODE_ST_PK and prefiks.CODE_ST_PK is not null and prefiks.CODE_ST_PK > 0 and geonim.geonim_code>0) where prefiks.CODE_ST_PK > 0";
 			cmd.ExecuteNonQuery();
+			cmd.CommandText = "update Classif.address set address.prf_id = (select prefiks.prf_id from Classif.prefiks where prefiks.PrfCode = address.PRF_CODE_TORSABEX_)";
+			cmd.ExecuteNonQuery();
 			NHibernateTemplate.CloseSession();
 		}
 

@@ -19,7 +19,7 @@ namespace VALLABEX.Framework.Data.Dbf
 		public DataTable Convert(string dir, string file)
 		{
 			Encoding encoding = Encoding.GetEncoding(1251);
-			byte[] data = File.ReadAllBytes(Path.Combine(dir, file));
+			byte[] data = File.ReadAllBytes(file);
 			int count = BitConverter.ToInt32(data, 4);
 			int headerLength = BitConverter.ToInt16(data, 8);
 			int recordLength = BitConverter.ToInt16(data, 10);
