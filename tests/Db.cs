@@ -12,20 +12,33 @@ namespace VALLABEX.TORSABEX.OAS.Tests
 {
 	public static class Db
 	{
+		public static readonly string DataDir = Path.Combine(AppContext.BaseDirectory, "data");
+
 		public static UpdateOasManager Clear()
 		{
 			Execute("delete from Classif.address; delete from Classif.prefiks; delete from Classif.geonim;"
 				+ " delete from Classif.toponim; delete from Classif.sqr_obj; delete from Classif.village_town");
-			return UpdateOasManager.GetInstance(Path.Combine(AppContext.BaseDirectory, "data"), null);
+			return UpdateOasManager.GetInstance(DataDir, null);
 		}
 
-		public static object Execute(string sql)
+		public static UpdateOasManager ImportPrefixes()
+		{
+			UpdateOasManager manager = Clear();
+			manager.UpdateTouwn();
+			manager.UpdateSqr();
+			manager.UpdateToponim();
+			manager.UpdateGeonim();
+			manager.UpdatePrefix();
+			return manager;
+		}
+
+		public static void Execute(string sql)
 		{
 			try
 			{
 				IDbCommand cmd = NHibernateTemplate.CurrentSession.Connection.CreateCommand();
 				cmd.CommandText = sql;
-				return cmd.ExecuteScalar();
+				cmd.ExecuteNonQuery();
 			}
 			finally
 			{

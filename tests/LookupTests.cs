@@ -8,21 +8,10 @@ namespace VALLABEX.TORSABEX.OAS.Tests
 {
 	public class LookupTests
 	{
-		private static void ImportAll()
-		{
-			UpdateOasManager manager = Db.Clear();
-			manager.UpdateTouwn();
-			manager.UpdateSqr();
-			manager.UpdateToponim();
-			manager.UpdateGeonim();
-			manager.UpdatePrefix();
-			manager.UpdateAdress();
-		}
-
 		[Fact]
 		public void GetPrefiksListByLikeNameFindsActivePrefixesInAnyCase()
 		{
-			ImportAll();
+			Db.ImportPrefixes().UpdateAdress();
 
 			Assert.Equal(new long[] { 101 }, PrefiksManager.Instance.GetPrefiksListByLikeName("нЕВСК").Select(p => p.PrfCode));
 			Assert.Null(PrefiksManager.Instance.GetPrefiksListByLikeName(""));
@@ -31,7 +20,7 @@ namespace VALLABEX.TORSABEX.OAS.Tests
 		[Fact]
 		public void GetAddressByPrefiksReturnsTheAddressesOfThePrefix()
 		{
-			ImportAll();
+			Db.ImportPrefixes().UpdateAdress();
 			Prefiks nevsky = Db.List<Prefiks>().Single(p => p.PrfCode == 101);
 
 			IList<Address> addresses = AddressManager.Instance.GetAddressByPrefiks(nevsky);

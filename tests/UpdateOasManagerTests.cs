@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using VALLABEX.TORSABEX.OAS.Business;
 using VALLABEX.TORSABEX.OAS.BusinessFacade;
@@ -28,7 +27,7 @@ namespace VALLABEX.TORSABEX.OAS.Tests
 		{
 			Db.Clear();
 			List<string> calls = new List<string>();
-			UpdateOasManager.GetInstance(Path.Combine(AppContext.BaseDirectory, "data"),
+			UpdateOasManager.GetInstance(Db.DataDir,
 				(name, count, position) => calls.Add(name + " " + count + " " + position)).UpdateToponim();
 
 			Assert.Equal(new[] { "Топоним 3 0", "Топоним 3 1", "Топоним 3 2", "Топоним 3 3" }, calls);
@@ -59,12 +58,7 @@ namespace VALLABEX.TORSABEX.OAS.Tests
 		[Fact]
 		public void UpdatePrefixDeletesCodeZeroAndLinksEachPrefix()
 		{
-			UpdateOasManager manager = Db.Clear();
-			manager.UpdateTouwn();
-			manager.UpdateSqr();
-			manager.UpdateToponim();
-			manager.UpdateGeonim();
-			manager.UpdatePrefix();
+			Db.ImportPrefixes();
 
 			Assert.DoesNotContain(Db.List<Toponim>(), t => t.TpnmCode == 0);
 			Assert.DoesNotContain(Db.List<Geonim>(), g => g.GeonimCode == 0);
