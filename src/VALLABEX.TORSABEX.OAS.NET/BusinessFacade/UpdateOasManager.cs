@@ -46,11 +46,11 @@ namespace VALLABEX.TORSABEX.OAS.BusinessFacade
 
 			int num = 1;
 			int count = table.Rows.Count;
-			this.OnOasPbjectLoading("Геоним", count, 0);
+			this.OnOasObjectLoading("Геоним", count, 0);
 			foreach (Geonim geonim in loader.CreateEntityList(table))
 			{
 				UpdateOasObjectByTorsabexCodeProvider<Geonim>.Instance.SaveOrUpdateByCode(geonim.GeonimCode, geonim, "GeonimCode");
-				this.OnOasPbjectLoading("Геоним", count, num);
+				this.OnOasObjectLoading("Геоним", count, num);
 				num++;
 			}
 		}
@@ -68,11 +68,11 @@ namespace VALLABEX.TORSABEX.OAS.BusinessFacade
 
 			int num = 1;
 			int count = table.Rows.Count;
-			this.OnOasPbjectLoading("Топоним", count, 0);
+			this.OnOasObjectLoading("Топоним", count, 0);
 			foreach (Toponim toponim in loader.CreateEntityList(table))
 			{
 				UpdateOasObjectByTorsabexCodeProvider<Toponim>.Instance.SaveOrUpdateByCode(toponim.TpnmCode, toponim, "TpnmCode");
-				this.OnOasPbjectLoading("Топоним", count, num);
+				this.OnOasObjectLoading("Топоним", count, num);
 				num++;
 			}
 		}
@@ -91,11 +91,11 @@ namespace VALLABEX.TORSABEX.OAS.BusinessFacade
 
 			int num = 1;
 			int count = table.Rows.Count;
-			this.OnOasPbjectLoading("Площ.объект", count, 0);
+			this.OnOasObjectLoading("Площ.объект", count, 0);
 			foreach (SqrObj sqr in loader.CreateEntityList(table))
 			{
 				UpdateOasObjectByTorsabexCodeProvider<SqrObj>.Instance.SaveOrUpdateByCode(sqr.SqrobjCode, sqr, "SqrobjCode");
-				this.OnOasPbjectLoading("Площ.объект", count, num);
+				this.OnOasObjectLoading("Площ.объект", count, num);
 				num++;
 			}
 		}
@@ -114,11 +114,11 @@ namespace VALLABEX.TORSABEX.OAS.BusinessFacade
 
 			int num = 1;
 			int count = table.Rows.Count;
-			this.OnOasPbjectLoading("Город-поселок", count, 0);
+			this.OnOasObjectLoading("Город-поселок", count, 0);
 			foreach (VillageTown vtown in loader.CreateEntityList(table))
 			{
 				UpdateOasObjectByTorsabexCodeProvider<VillageTown>.Instance.SaveOrUpdateByCode(vtown.VtCode, vtown, "VtCode");
-				this.OnOasPbjectLoading("Город-поселок", count, num);
+				this.OnOasObjectLoading("Город-поселок", count, num);
 				num++;
 			}
 		}
@@ -143,11 +143,11 @@ namespace VALLABEX.TORSABEX.OAS.BusinessFacade
 
 			int num = 1;
 			int count = table.Rows.Count;
-			this.OnOasPbjectLoading("Префикс", count, 0);
+			this.OnOasObjectLoading("Префикс", count, 0);
 			foreach (Prefiks prefix in loader.CreateEntityList(table))
 			{
 				UpdateOasObjectByTorsabexCodeProvider<Prefiks>.Instance.SaveOrUpdateByCode(prefix.PrfCode, prefix, "PrfCode");
-				this.OnOasPbjectLoading("Префикс", count, num);
+				this.OnOasObjectLoading("Префикс", count, num);
 				num++;
 			}
 
@@ -178,11 +178,11 @@ namespace VALLABEX.TORSABEX.OAS.BusinessFacade
 
 			int num = 1;
 			int count = table.Rows.Count;
-			this.OnOasPbjectLoading("Адрес", count, 0);
+			this.OnOasObjectLoading("Адрес", count, 0);
 			foreach (Address address in loader.CreateEntityList(table))
 			{
 				UpdateOasObjectByTorsabexCodeProvider<Address>.Instance.SaveOrUpdateByCode(address.AddrCode, address, "AddrCode");
-				this.OnOasPbjectLoading("Адрес", count, num);
+				this.OnOasObjectLoading("Адрес", count, num);
 				num++;
 			}
 
@@ -229,7 +229,7 @@ namespace VALLABEX.TORSABEX.OAS.BusinessFacade
 			NHibernateTemplate.CloseSession();
 		}
 
-		private void OnOasPbjectLoading(string oasObjectName, int count, int currentPosition)
+		private void OnOasObjectLoading(string oasObjectName, int count, int currentPosition)
 		{
 			if (oasObjectLoadingCallback != null)
 			{

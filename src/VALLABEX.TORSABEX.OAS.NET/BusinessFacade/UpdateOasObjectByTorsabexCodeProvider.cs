@@ -31,7 +31,7 @@ namespace VALLABEX.TORSABEX.OAS.BusinessFacade
 				{
 					if (tobj != null)
 					{
-						SetPropertiesWihoutID(sourceObject, tobj);
+						SetPropertiesWithoutID(sourceObject, tobj);
 						new AbstractNHibernateServiceManager<T>().SaveOrUpdate(list);
 					}
 				}
@@ -42,7 +42,7 @@ namespace VALLABEX.TORSABEX.OAS.BusinessFacade
 			}
 		}
 
-		private static void SetPropertiesWihoutID(T fromRecord, T toRecord)
+		private static void SetPropertiesWithoutID(T fromRecord, T toRecord)
 		{
 			foreach (PropertyInfo pInfo in typeof(T).GetProperties())
 			{
