@@ -222,9 +222,8 @@ namespace VALLABEX.TORSABEX.OAS.BusinessFacade
 
 		private void ToponimPostUpdate()
 		{
-			string sql = "delete from Classif.toponim where tpnm_code = 0";
 			IDbCommand updateCmd = NHibernateTemplate.CurrentSession.Connection.CreateCommand();
-			updateCmd.CommandText = sql;
+			updateCmd.CommandText = "delete from Classif.toponim where tpnm_code = 0";
 			updateCmd.ExecuteNonQuery();
 			NHibernateTemplate.CloseSession();
 		}
